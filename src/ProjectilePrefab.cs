@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections;
+
+public class ProjectilePrefab : MonoBehaviour
+{
+    public float DestroyTime;
+
+    void Start ()
+    {
+        StartCoroutine ("DestroyProjectile");
+    }
+
+    /// <summary>
+    /// Lifetime cap so misses do not accumulate in the scene.
+    /// </summary>
+    IEnumerator DestroyProjectile ()
+    {
+        yield return new WaitForSeconds (DestroyTime);
+        Destroy (this.gameObject);
+    }
+
+    void OnTriggerEnter (Collider col)
+    {
+        if (col.CompareTag ("Enemy"))
+        {
+            if (col.GetComponent<EnemyAI_Alternate>())
+            {
+                EnemyAI_Alternate enemy = col.GetComponent<EnemyAI_Alternate>();
+                GameManager GM = enemy.gameManager;
+                PlayerScript PS = GM.player.GetComponent<PlayerScript> ();
+                // Damage comes from whatever weapon is equipped when the projectile lands, not
+                // when it was fired.
+                int damageAmount = PS.PlayerWeapons [PS.CurrentEquippedWeapon].W_DamageAmount;
+                bool showBlood = PS.PlayerWeapons [PS.CurrentEquippedWeapon].W_ShowBlood;
+                enemy.GetHit (damageAmount, showBlood);
+                Destroy (gameObject);
+            }
+        }
+
+        // Layer 14 is the wall-clipping layer as named in the comment; hits there end the
+        // projectile.
+        if (col.gameObject.layer == 14)                             // Destroys projectile if it collide to 'IgnoreWallClipping' layers
+            Destroy (gameObject);
+    }
+}
