@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using UnityStandardAssets.Characters.FirstPerson;
 using UnityEngine.Events;
 
 public class OtherTriggerEntr : MonoBehaviour {
