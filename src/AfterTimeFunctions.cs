@@ -14,7 +14,7 @@ public class AfterTimeFunctions : MonoBehaviour {
 		// Runs once when the object first starts, and the events fire after Delay seconds.
 		StartCoroutine("ActivateTheseOne",Delay);
 	}
-	public IEnumerator ActivateTheseOne(int delay)
+	public IEnumerator ActivateTheseOne(float delay)
 	{
 		yield return new WaitForSeconds(delay);
 		ActicateThese.Invoke();
