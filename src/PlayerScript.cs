@@ -14,7 +14,7 @@ public class PlayerScript : MonoBehaviour
 
     // Weapons and fists deal damage only while this is on.
     public bool meleeHitting;
-    // Taken away while an attack plays.
+    // Control over movement, given back when an attack ends.
     public bool canMove = true;
 
     public void SetMeleeHittingTrue ()

@@ -222,10 +222,13 @@ namespace UnityEngine
             return default;
         }
 
-        internal virtual Component CopyFor(GameObject owner)
+        internal Component CopyFor(GameObject owner)
         {
             var c = (Component)MemberwiseClone();
             c.go = owner;
+            if (c is Behaviour b) b.awoken = false;
+            if (c is MonoBehaviour m) m.started = false;
+            if (c is Transform t) t.Detached();
             return c;
         }
 
@@ -265,13 +268,6 @@ namespace UnityEngine
             if (awoken && enabled) Host.Call(this, "OnDisable");
             Host.coroutines.RemoveAll(c => (object)c.owner == this);
         }
-
-        internal override Component CopyFor(GameObject owner)
-        {
-            var c = (Behaviour)base.CopyFor(owner);
-            c.awoken = false;
-            return c;
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -293,13 +289,6 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) =>
             Host.coroutines.RemoveAll(c => (object)c.owner == this && c.name == methodName);
-
-        internal override Component CopyFor(GameObject owner)
-        {
-            var c = (MonoBehaviour)base.CopyFor(owner);
-            c.started = false;
-            return c;
-        }
     }
 
     public class Coroutine
@@ -354,12 +343,10 @@ namespace UnityEngine
         public Vector3 forward => rotation * new Vector3(0, 0, 1);
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
 
-        internal override Component CopyFor(GameObject owner)
+        internal void Detached()
         {
-            var t = (Transform)base.CopyFor(owner);
-            t._parent = null;
-            t.children = new List<Transform>();
-            return t;
+            _parent = null;
+            children = new List<Transform>();
         }
     }
 
