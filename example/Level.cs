@@ -28,22 +28,22 @@ public class Level
         // ---------- The object named "GameManager": the UI, the weapon HUD and the game ---------- //
         GameObject gameManager = new GameObject ("GameManager");
         PWBM = gameManager.AddComponent<PlayerWeaponButtonManager> ();
-        PWBM.HH_Button = UI ("HH_Button").gameObject;
-        PWBM.HH_SpecialAttack = UI ("HH_SpecialAttack").gameObject;
+        PWBM.HH_Button = UI<Image> ("HH_Button").gameObject;
+        PWBM.HH_SpecialAttack = UI<Image> ("HH_SpecialAttack").gameObject;
         PWBM.MW_ButtonHolder = new GameObject ("MW_ButtonHolder");
-        PWBM.MW_UseButton = UI ("MW_UseButton", PWBM.MW_ButtonHolder.transform).gameObject;
+        PWBM.MW_UseButton = UI<Image> ("MW_UseButton", PWBM.MW_ButtonHolder.transform).gameObject;
         PWBM.RW_ButtonHolder = new GameObject ("RW_ButtonHolder");
-        PWBM.RW_UseButton = UI ("RW_UseButton", PWBM.RW_ButtonHolder.transform).gameObject;
+        PWBM.RW_UseButton = UI<Image> ("RW_UseButton", PWBM.RW_ButtonHolder.transform).gameObject;
         PWBM.RW_AmmoSlotHolder = new GameObject ("RW_AmmoSlots").transform;
         PWBM.RW_AmmoCount = new GameObject ("RW_AmmoCount").AddComponent<Text> ();
         PWBM.TW_ButtonHolder = new GameObject ("TW_ButtonHolder");
-        PWBM.TW_UseButton = UI ("TW_UseButton", PWBM.TW_ButtonHolder.transform).gameObject;
+        PWBM.TW_UseButton = UI<Image> ("TW_UseButton", PWBM.TW_ButtonHolder.transform).gameObject;
         PWBM.TW_AmmoSlotHolder = new GameObject ("TW_AmmoSlots").transform;
-        PWBM.AmmoSlotPrefab = UI ("AmmoSlot", Prefabs.transform);
+        PWBM.AmmoSlotPrefab = UI<Image> ("AmmoSlot", Prefabs.transform);
         PWBM.FullSlot_Sprite = new Sprite { name = "full" };
         PWBM.EmptySlot_Sprite = new Sprite { name = "empty" };
-        PWBM.SelectionUI = (RectTransform)UI ("SelectionUI").transform;
-        PWBM.TW_SelectionUI = (RectTransform)UI ("TW_SelectionUI").transform;
+        PWBM.SelectionUI = (RectTransform)UI<Image> ("SelectionUI").transform;
+        PWBM.TW_SelectionUI = (RectTransform)UI<Image> ("TW_SelectionUI").transform;
         UIController uicontroller = gameManager.AddComponent<UIController> ();
         uicontroller.PWBM = PWBM;
         GM = gameManager.AddComponent<GameManager> ();
@@ -63,7 +63,7 @@ public class Level
         GameObject content = new GameObject ("InventoryContent");
         Inventory = content.AddComponent<WS_InventoryContent> ();
         Inventory.ItemButtons = new List<WS_InventoryItem> ();
-        Image itemButton = UI ("ItemButton", Prefabs.transform);
+        Image itemButton = UI<Image> ("ItemButton", Prefabs.transform);
         itemButton.gameObject.AddComponent<WS_InventoryItem> ().Item_Icon = itemButton;
         ItemButtonPrefab = itemButton.gameObject;
 
@@ -109,14 +109,14 @@ public class Level
         GameObject canvas = new GameObject ("Canvas", typeof (RectTransform), typeof (Canvas));
         GameObject storyHolder = new GameObject ("StoryHolder", typeof (RectTransform));
         storyHolder.transform.parent = canvas.transform;
-        Objective = UIText ("Objective", canvas.transform);
+        Objective = UI<Text> ("Objective", canvas.transform);
         StoryPanel = new GameObject ("StoryPanel", typeof (RectTransform));
         StoryPanel.SetActive (false);
         StoryPanel.transform.parent = storyHolder.transform;
         In_Game_Instructions story = StoryPanel.AddComponent<In_Game_Instructions> ();
         story.Story = new[] { "A sword, a pistol and stars.", "Take the cash." };
-        story.txt = UIText ("StoryText", StoryPanel.transform);
-        story.NextBtn = UI ("NextBtn", StoryPanel.transform).gameObject;
+        story.txt = UI<Text> ("StoryText", StoryPanel.transform);
+        story.NextBtn = UI<Image> ("NextBtn", StoryPanel.transform).gameObject;
         story.Current_Text = Objective;
         story.Objective = "Find the cash";
         story.ObjectToActivate = new[] { Cash };
@@ -158,17 +158,10 @@ public class Level
         return prefab;
     }
 
-    static Image UI (string _Name, Transform _Parent = null)
+    static T UI<T> (string _Name, Transform _Parent = null) where T : Component
     {
-        GameObject ui = new GameObject (_Name, typeof (RectTransform), typeof (Image));
+        GameObject ui = new GameObject (_Name, typeof (RectTransform), typeof (T));
         ui.transform.parent = _Parent;
-        return ui.GetComponent<Image> ();
-    }
-
-    static Text UIText (string _Name, Transform _Parent)
-    {
-        GameObject ui = new GameObject (_Name, typeof (RectTransform), typeof (Text));
-        ui.transform.parent = _Parent;
-        return ui.GetComponent<Text> ();
+        return ui.GetComponent<T> ();
     }
 }

@@ -50,28 +50,20 @@ namespace UnityEngine
             c.wakeAt = time + (c.routine.Current is WaitForSeconds w ? w.seconds : 0);
         }
 
-        internal static MethodInfo Method(object target, string name) =>
-            target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-
         internal static object Call(object target, string name, object arg = null)
         {
-            var m = Method(target, name);
+            var m = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             return m?.Invoke(target, BindingFlags.DoNotWrapExceptions, null,
                 m.GetParameters().Length == 0 ? null : new[] { arg }, null);
         }
 
-        internal static void Wake(GameObject go)
+        /// <summary>Wakes, or puts to sleep, the behaviours of an object and of its active children.</summary>
+        internal static void SetActive(GameObject go, bool active)
         {
-            foreach (var b in go.components.OfType<Behaviour>().ToList()) b.BecomeActive();
+            foreach (var b in go.components.OfType<Behaviour>().ToList())
+                if (active) b.BecomeActive(); else b.BecomeInactive();
             foreach (var child in go.transform.children.ToList())
-                if (child.gameObject.activeSelf) Wake(child.gameObject);
-        }
-
-        internal static void Sleep(GameObject go)
-        {
-            foreach (var b in go.components.OfType<Behaviour>().ToList()) b.BecomeInactive();
-            foreach (var child in go.transform.children.ToList())
-                if (child.gameObject.activeSelf) Sleep(child.gameObject);
+                if (child.gameObject.activeSelf) SetActive(child.gameObject, active);
         }
     }
 
@@ -113,7 +105,7 @@ namespace UnityEngine
                         if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(c, Remap(f.GetValue(c), map));
             go.transform.Attach(parent);
             if (at != null) { go.transform.position = at.Value.position; go.transform.rotation = at.Value.rotation; }
-            if (go.activeInHierarchy) Host.Wake(go);
+            if (go.activeInHierarchy) Host.SetActive(go, true);
             return (T)map[original];
         }
 
@@ -153,8 +145,7 @@ namespace UnityEngine
         {
             bool was = activeInHierarchy;
             activeSelf = value;
-            if (!was && activeInHierarchy) Host.Wake(this);
-            else if (was && !activeInHierarchy) Host.Sleep(this);
+            if (was != activeInHierarchy) Host.SetActive(this, activeInHierarchy);
         }
 
         public bool CompareTag(string tag) => this.tag == tag;
@@ -189,7 +180,7 @@ namespace UnityEngine
 
         internal void Remove()
         {
-            if (activeInHierarchy) Host.Sleep(this);
+            if (activeInHierarchy) Host.SetActive(this, false);
             transform.Attach(null);
             Gone(this);
         }
