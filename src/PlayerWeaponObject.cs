@@ -124,13 +124,19 @@ public class PlayerWeaponObject : MonoBehaviour
     public void Switch (WS_InventoryItem.HandToHandType _HHType)
     {
         // Stops any looped effect left from an earlier draw so it does not keep playing on a
-        // holstered weapon.
-        if (SpawnedLoopParticle != null)
-        {
-            SpawnedLoopParticle.Stop(withChildren: true);
-            if (SP_PointLight != null)
-                SP_PointLight.enabled = false;
-        }
+        // holstered weapon; a throwable is held beside the current weapon and leaves them on.
+        if (W_Type != WeaponType.ThrowableWeapon && _HHType != WS_InventoryItem.HandToHandType.HH_Throwable)
+            foreach (PlayerWeaponObject weapon in PS.PlayerWeapons)
+            {
+                if (weapon.SpawnedLoopParticle != null)
+                {
+                    weapon.SpawnedLoopParticle.Stop(withChildren: true);
+                    if (weapon.SP_PointLight != null)
+                        weapon.SP_PointLight.enabled = false;
+                }
+                if (weapon.W_Looped_SFx != null)
+                    weapon.W_AudioSource.Stop ();
+            }
 
         switch (W_Type)
         {
@@ -181,7 +187,7 @@ public class PlayerWeaponObject : MonoBehaviour
 
                 if (W_Looped_SFx != null)
                 {
-                    // Left looping on the shared source; no case in this method stops it.
+                    // Loops until a later Switch puts this weapon away.
                     W_AudioSource.clip = W_Looped_SFx;
                     W_AudioSource.loop = true;
                     W_AudioSource.playOnAwake = true;

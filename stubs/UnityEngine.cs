@@ -491,6 +491,7 @@ namespace UnityEngine
         public List<AudioClip> played = new List<AudioClip>();
         public void Play() { isPlaying = true; played.Add(clip); }
         public void PlayOneShot(AudioClip clip) => played.Add(clip);
+        public void Stop() => isPlaying = false;
     }
 
     public class AudioClip : Object { }

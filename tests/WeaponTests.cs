@@ -115,9 +115,8 @@ public class WeaponTests
         Assert.False (hud.HH_Button.activeSelf);
         ParticleSystem glow = sword.transform.children [0].GetComponent<ParticleSystem> ();
         Assert.True (glow.isPlaying && sword.SP_PointLight.enabled && sword.W_AudioSource.isPlaying);
-        sword.W_Looped_PFx = null;
-        sword.Switch (WS_InventoryItem.HandToHandType.None);
-        Assert.False (glow.isPlaying || sword.SP_PointLight.enabled);
+        pistol.Switch (WS_InventoryItem.HandToHandType.None);
+        Assert.False (glow.isPlaying || sword.SP_PointLight.enabled || sword.W_AudioSource.isPlaying);
     }
 
     [Fact]
