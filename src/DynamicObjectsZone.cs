@@ -54,7 +54,10 @@ public class DynamicObjectsZone : MonoBehaviour
     public void RemoveCrates(Collider col)
     {
         Debug.Log("Remove Crates");
+        bool wasMet = crates.Count == Requiredcrates && cars.Count == requiredCars;
         crates.Remove(col.gameObject);
+        if (wasMet)
+            TriggerExitEvents.Invoke();
     }
 
     public void CheckZoneRequirements()
