@@ -230,6 +230,7 @@ public class PlayerWeaponObject : MonoBehaviour
         {
             GameObject Projectile = Instantiate (this.ProjectilePrefab, ProjectileSpawnPoint.position, ProjectileDirection.rotation);
             Projectile.GetComponent<Rigidbody> ().velocity = Projectile.transform.forward * 20;
+            Projectile.GetComponent<ProjectilePrefab> ().W_ID = W_ID;
             RW_CurrentAmmo -= 1;
             PWBM.Deplete_RWAmmoSlot (RW_AmmoSlotsLimit, RW_CurrentAmmo);
 
@@ -260,6 +261,7 @@ public class PlayerWeaponObject : MonoBehaviour
             GameObject Projectile = Instantiate (this.ProjectilePrefab, ProjectileSpawnPoint.position, ProjectileDirection.rotation);
             Projectile.transform.LookAt (new Vector3(Target.position.x, Target.position.y + 0.5f, Target.position.z));
             Projectile.GetComponent<Rigidbody> ().velocity = Projectile.transform.forward * 20;
+            Projectile.GetComponent<ProjectilePrefab> ().W_ID = W_ID;
             RW_CurrentAmmo -= 1;
             PWBM.Deplete_RWAmmoSlot (RW_AmmoSlotsLimit, RW_CurrentAmmo);
 

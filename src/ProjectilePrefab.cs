@@ -4,6 +4,8 @@ using System.Collections;
 public class ProjectilePrefab : MonoBehaviour
 {
     public float DestroyTime;
+    // The W_ID of the weapon that fired it.
+    [HideInInspector] public int W_ID;
 
     void Start ()
     {
@@ -28,10 +30,9 @@ public class ProjectilePrefab : MonoBehaviour
                 EnemyAI_Alternate enemy = col.GetComponent<EnemyAI_Alternate>();
                 GameManager GM = enemy.gameManager;
                 PlayerScript PS = GM.player.GetComponent<PlayerScript> ();
-                // Damage comes from whatever weapon is equipped when the projectile lands, not
-                // when it was fired.
-                int damageAmount = PS.PlayerWeapons [PS.CurrentEquippedWeapon].W_DamageAmount;
-                bool showBlood = PS.PlayerWeapons [PS.CurrentEquippedWeapon].W_ShowBlood;
+                // Damage comes from the weapon that fired it, even if another is equipped by now.
+                int damageAmount = PS.PlayerWeapons [W_ID].W_DamageAmount;
+                bool showBlood = PS.PlayerWeapons [W_ID].W_ShowBlood;
                 enemy.GetHit (damageAmount, showBlood);
                 Destroy (gameObject);
             }
