@@ -398,6 +398,7 @@ namespace UnityEngine
         public static int Abs(int value) => Math.Abs(value);
         public static int Min(int a, int b) => Math.Min(a, b);
         public static float Sqrt(float f) => MathF.Sqrt(f);
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Time
