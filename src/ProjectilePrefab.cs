@@ -28,8 +28,7 @@ public class ProjectilePrefab : MonoBehaviour
             if (col.GetComponent<EnemyAI_Alternate>())
             {
                 EnemyAI_Alternate enemy = col.GetComponent<EnemyAI_Alternate>();
-                GameManager GM = enemy.gameManager;
-                PlayerScript PS = GM.player.GetComponent<PlayerScript> ();
+                PlayerScript PS = enemy.gameManager.player.GetComponent<PlayerScript> ();
                 // Damage comes from the weapon that fired it, even if another is equipped by now.
                 int damageAmount = PS.PlayerWeapons [W_ID].W_DamageAmount;
                 bool showBlood = PS.PlayerWeapons [W_ID].W_ShowBlood;
@@ -38,9 +37,7 @@ public class ProjectilePrefab : MonoBehaviour
             }
         }
 
-        // Layer 14 is the wall-clipping layer as named in the comment; hits there end the
-        // projectile.
-        if (col.gameObject.layer == 14)                             // Destroys projectile if it collide to 'IgnoreWallClipping' layers
+        if (col.gameObject.layer == LayerMask.NameToLayer ("IgnoreWallClipping"))  // Destroys projectile if it collide to 'IgnoreWallClipping' layers
             Destroy (gameObject);
     }
 }
