@@ -412,7 +412,7 @@ public class PlayerWeaponObject : MonoBehaviour
             float g = 9.8f;
             // Speed for a 45° launch to land about _Distance away, less 1.5 units: v =
             // sqrt(g·(d−1.5)); d 11.5 gives v ≈ 9.9 as an impulse. A distance under 1.5 gives none.
-            float v = Mathf.Sqrt (g * Mathf.Max (_Distance - 1.5f, 0f) / 1);
+            float v = Mathf.Sqrt (g * Mathf.Max (_Distance - 1.5f, 0f));
 
             // The pitch is set only for the force direction, then cleared so the next throw spawns
             // level.
